@@ -1,0 +1,32 @@
+using UnityEngine;
+
+/// <summary>
+/// Moves to the target whenever its parent is within 3 units of distance from it.
+/// </summary>
+public class endPointTracker : MonoBehaviour {
+	public Transform target;
+	public float distance;
+	public bool targetInDistance;
+	void OnEnable(){
+		if(controller.player.transform){
+			target=controller.player.transform;
+		}
+	}
+	void Start () {
+		if(controller.player.transform){
+			target=controller.player.transform;
+		}
+	}
+	
+	void Update () {
+		float points = (transform.parent.position-target.transform.position).magnitude;
+		if(controller.isBetween(points,distance-3,distance+3)){
+			Vector3 newLoc = new Vector3(target.transform.position.x,target.transform.position.y,target.transform.position.z);
+			transform.position=newLoc;
+			targetInDistance=true;
+		}
+		else{
+			targetInDistance=false;
+		}
+	}
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class scoreCompletionController : MonoBehaviour {
+
+
+	public GameObject message;
+	public Text number;
+	public controllerStats reference;
+	string highScore;
+
+	void Start () {
+		// 10000 counts as 100 percent; a best score of 2500 shows 25.00 %.
+		float f = (100 * reference.referenceScore[0] / 10000f);
+		highScore = f.ToString("F2");
+		if ( reference.referenceScore[0] > 0) {
+			message.SetActive(true);
+			number.text = highScore + " %";
+		} else if ( float.Parse(highScore) >= 10000) {
+			message.SetActive(true);
+			number.text = "Game Completed!";
+		}
+		else 
+			message.SetActive(false);
+	}
+
+}
