@@ -11,8 +11,7 @@ public class canSoundOnColl : MonoBehaviour {
 		bounces = bounceSounds.GetComponents<AudioSource>();
 	}
 
-	//Two collision methods doesn't work.
-	void OnEnterCollision(Collision collider) {
+	void OnCollisionEnter(Collision collider) {
 		// Range with integers excludes 2, so bounceSounds needs at least two AudioSources.
 		bounces[Random.Range(0, 2)].Play();
 		Debug.Log ("bouncing");
