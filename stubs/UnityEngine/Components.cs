@@ -305,7 +305,7 @@ namespace UnityEngine
 
 	/// <summary>
 	/// No clips or controllers exist: keeps parameters and, per layer, a current state whose
-	/// normalizedTime grows one loop a second. States change by Play; behaviours attached to a state
+	/// normalizedTime grows one loop a second. States change by Play or a trigger's transition; behaviours attached to a state
 	/// hear it entered, run and left. A state Played before the first activation is the layer's default.
 	/// </summary>
 	public class Animator : Behaviour
@@ -315,6 +315,7 @@ namespace UnityEngine
 		Dictionary<int, float> times = new Dictionary<int, float> ();
 		Dictionary<int, string> defaults = new Dictionary<int, string> ();
 		Dictionary<string, List<StateMachineBehaviour>> behaviours = new Dictionary<string, List<StateMachineBehaviour>> ();
+		List<(string trigger, string state, int layer)> transitions = new List<(string, string, int)> ();
 		bool everEnabled;
 
 		public float speed { get; set; } = 1;
@@ -325,6 +326,12 @@ namespace UnityEngine
 			if (!behaviours.TryGetValue (state, out List<StateMachineBehaviour> list))
 				behaviours[state] = list = new List<StateMachineBehaviour> ();
 			list.Add (behaviour);
+		}
+
+		/// <summary>The host's part: a set trigger takes the layer to the state, and is used up.</summary>
+		public void AddTransition (string trigger, string state, int layer = 0)
+		{
+			transitions.Add ((trigger, state, layer));
 		}
 
 		public bool GetBool (string name)
@@ -410,6 +417,11 @@ namespace UnityEngine
 		{
 			if (!enabled)
 				return;
+			foreach ((string trigger, string state, int layer) tr in transitions)
+				if (GetBool (tr.trigger)) {
+					parameters[tr.trigger] = false;
+					Enter (tr.layer, tr.state, 0, true);
+				}
 			SortedSet<int> layers = new SortedSet<int> (states.Keys) { 0 };
 			foreach (int layer in layers) {
 				times[layer] = (times.TryGetValue (layer, out float t) ? t : 0) + dt * speed;
