@@ -18,6 +18,7 @@ public class CScanonLaser : MonoBehaviour
 		if(GetComponent<CSCanonLookat>().target)
 		{
 			laser = gameObject.GetComponent<LineRenderer>();
+			laser.enabled = true;
 			laser.material = material;
 			laser.SetColors(colorS, colorE);
 			laser.SetWidth(0.05f,0.1f);

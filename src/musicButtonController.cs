@@ -28,7 +28,7 @@ public class musicButtonController : MonoBehaviour
         musicOn.SetActive(true);
         musicOff.SetActive(false);
         getSettings.setMusic(true);
-        Debug.Log("set music off");
+        Debug.Log("set music on");
     }
 
     public void turnOff()

@@ -13,12 +13,12 @@ public class scoreCompletionController : MonoBehaviour {
 		// 10000 counts as 100 percent; a best score of 2500 shows 25.00 %.
 		float f = (100 * reference.referenceScore[0] / 10000f);
 		highScore = f.ToString("F2");
-		if ( reference.referenceScore[0] > 0) {
-			message.SetActive(true);
-			number.text = highScore + " %";
-		} else if ( float.Parse(highScore) >= 10000) {
+		if ( float.Parse(highScore) >= 100) {
 			message.SetActive(true);
 			number.text = "Game Completed!";
+		} else if ( reference.referenceScore[0] > 0) {
+			message.SetActive(true);
+			number.text = highScore + " %";
 		}
 		else 
 			message.SetActive(false);

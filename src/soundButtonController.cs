@@ -22,7 +22,7 @@ public controllerStats getSettings;
 	soundOn.SetActive(true);
 	soundOff.SetActive(false);
 	getSettings.setSound(true);
-	Debug.Log("set sound off");
+	Debug.Log("set sound on");
 	}
 
 	public void turnOff(){
