@@ -296,12 +296,12 @@ namespace UnityEngine
 
 		public static float Lerp (float a, float b, float t) { return a + (b - a) * Clamp01 (t); }
 
+		/// <summary>As Unity computes it, also for a negative length.</summary>
 		public static float PingPong (float t, float length)
 		{
-			if (length == 0)
-				return 0;
 			float l2 = length * 2;
 			float m = t - (float)Math.Floor (t / l2) * l2;
+			m = m < 0 ? 0 : (m > l2 ? l2 : m);
 			return length - Math.Abs (m - length);
 		}
 
