@@ -18,6 +18,13 @@ namespace UnityEngine
 			return ReferenceEquals (o, null) || o.destroyed;
 		}
 
+		/// <summary>Using a destroyed object throws, as in Unity.</summary>
+		internal void Alive ()
+		{
+			if (destroyed)
+				throw new MissingReferenceException ("The object of type '" + GetType ().Name + "' has been destroyed but you are still trying to access it.");
+		}
+
 		/// <summary>A destroyed object counts as null, as in Unity.</summary>
 		public static implicit operator bool (Object o)
 		{
@@ -90,11 +97,14 @@ namespace UnityEngine
 				Host.Register (this);
 		}
 
-		public Transform transform { get { return t; } }
+		string tagName = "Untagged";
+		int layerIndex;
+
+		public Transform transform { get { Alive (); return t; } }
 		public GameObject gameObject { get { return this; } }
-		public string tag { get; set; } = "Untagged";
-		public int layer { get; set; }
-		public bool activeSelf { get { return self; } }
+		public string tag { get { Alive (); return tagName; } set { Alive (); tagName = value; } }
+		public int layer { get { return layerIndex; } set { Alive (); layerIndex = value; } }
+		public bool activeSelf { get { Alive (); return self; } }
 
 		/// <summary>Active itself and through every parent, and part of the scene.</summary>
 		public bool activeInHierarchy { get { return live; } }
@@ -106,6 +116,7 @@ namespace UnityEngine
 
 		public void SetActive (bool value)
 		{
+			Alive ();
 			if (self == value)
 				return;
 			self = value;
@@ -128,6 +139,7 @@ namespace UnityEngine
 
 		public T GetComponent<T> ()
 		{
+			Alive ();
 			foreach (Component c in components)
 				if (c is T found)
 					return found;
@@ -136,6 +148,7 @@ namespace UnityEngine
 
 		public T[] GetComponents<T> ()
 		{
+			Alive ();
 			List<T> list = new List<T> ();
 			foreach (Component c in components)
 				if (c is T found)
@@ -146,6 +159,7 @@ namespace UnityEngine
 		/// <summary>This object's and its active descendants' components, depth first.</summary>
 		public T[] GetComponentsInChildren<T> ()
 		{
+			Alive ();
 			List<T> list = new List<T> ();
 			if (ActiveChain ())
 				Collect (this, list);
@@ -169,6 +183,7 @@ namespace UnityEngine
 
 		public Component AddComponent (Type type)
 		{
+			Alive ();
 			Component c = (Component)Activator.CreateInstance (type, true);
 			Attach (c);
 			if (live)
@@ -199,10 +214,10 @@ namespace UnityEngine
 	{
 		internal GameObject go;
 
-		public GameObject gameObject { get { return go; } }
-		public Transform transform { get { return go.transform; } }
+		public GameObject gameObject { get { Alive (); return go; } }
+		public Transform transform { get { Alive (); return go.transform; } }
 
-		public T GetComponent<T> () { return go.GetComponent<T> (); }
+		public T GetComponent<T> () { Alive (); return go.GetComponent<T> (); }
 		public T[] GetComponents<T> () { return go.GetComponents<T> (); }
 		public T[] GetComponentsInChildren<T> () { return go.GetComponentsInChildren<T> (); }
 
@@ -408,6 +423,13 @@ namespace UnityEngine
 			WaitForSeconds w = body.Current as WaitForSeconds;
 			wakeAt = Host.now + (w != null ? w.seconds : 0);
 			wakeFrame = Host.frame + 1;
+		}
+	}
+
+	public class MissingReferenceException : Exception
+	{
+		public MissingReferenceException (string message) : base (message)
+		{
 		}
 	}
 
