@@ -31,7 +31,6 @@ namespace UnityEngine
 		public void SetFloat (string propertyName, float value) { properties[propertyName] = value; }
 		public float GetFloat (string propertyName) { return properties.TryGetValue (propertyName, out object v) ? (float)v : 0; }
 		public void SetColor (string propertyName, Color value) { properties[propertyName] = value; }
-		public Color GetColor (string propertyName) { return properties.TryGetValue (propertyName, out object v) ? (Color)v : new Color (); }
 	}
 
 	public class Renderer : Component

@@ -19,16 +19,6 @@ namespace UnityEngine
 		{
 			return new Vector3 (v.x, v.y, 0);
 		}
-
-		public override string ToString ()
-		{
-			return "(" + F (x) + ", " + F (y) + ")";
-		}
-
-		internal static string F (float f)
-		{
-			return f.ToString ("F2", CultureInfo.InvariantCulture);
-		}
 	}
 
 	public struct Vector3
@@ -86,7 +76,12 @@ namespace UnityEngine
 
 		public override string ToString ()
 		{
-			return "(" + Vector2.F (x) + ", " + Vector2.F (y) + ", " + Vector2.F (z) + ")";
+			return "(" + F (x) + ", " + F (y) + ", " + F (z) + ")";
+		}
+
+		static string F (float f)
+		{
+			return f.ToString ("F2", CultureInfo.InvariantCulture);
 		}
 	}
 
@@ -107,7 +102,7 @@ namespace UnityEngine
 	{
 		public float x, y, z, w;
 
-		public Quaternion (float x, float y, float z, float w)
+		internal Quaternion (float x, float y, float z, float w)
 		{
 			this.x = x;
 			this.y = y;
@@ -249,7 +244,7 @@ namespace UnityEngine
 	{
 		public float r, g, b, a;
 
-		public Color (float r, float g, float b, float a)
+		internal Color (float r, float g, float b, float a)
 		{
 			this.r = r;
 			this.g = g;

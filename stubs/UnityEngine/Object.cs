@@ -80,10 +80,6 @@ namespace UnityEngine
 		internal bool inScene;
 		Transform t;
 
-		public GameObject () : this ("New Game Object")
-		{
-		}
-
 		public GameObject (string name) : this (name, true)
 		{
 		}
@@ -105,9 +101,6 @@ namespace UnityEngine
 		public string tag { get { Alive (); return tagName; } set { Alive (); tagName = value; } }
 		public int layer { get { return layerIndex; } set { Alive (); layerIndex = value; } }
 		public bool activeSelf { get { Alive (); return self; } }
-
-		/// <summary>Active itself and through every parent, and part of the scene.</summary>
-		public bool activeInHierarchy { get { return live; } }
 
 		internal bool ActiveChain ()
 		{
@@ -199,14 +192,6 @@ namespace UnityEngine
 				if (g.live && g.tag == tag)
 					list.Add (g);
 			return list.ToArray ();
-		}
-
-		/// <summary>Calls the named method on every component of this object.</summary>
-		public void SendMessage (string methodName, object value)
-		{
-			foreach (Component c in components.ToArray ())
-				if (c is MonoBehaviour)
-					Host.Call (c, methodName, value);
 		}
 	}
 

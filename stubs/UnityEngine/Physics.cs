@@ -123,9 +123,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider { get; internal set; }
-		public Vector3 point { get; internal set; }
-		public float distance { get; internal set; }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public static class Physics
@@ -278,7 +275,7 @@ namespace UnityEngine
 				if (inside || tmin > tmax || tmin >= best)
 					continue;
 				best = tmin;
-				hitInfo = new RaycastHit { collider = c, point = origin + d * tmin, distance = tmin };
+				hitInfo = new RaycastHit { collider = c };
 			}
 			return best != float.MaxValue;
 		}
