@@ -179,7 +179,7 @@ namespace UnityEngine
 				rb.Integrate (dt);
 				foreach (Collider oc in own)
 					foreach (Collider other in all) {
-						if (own.Contains (other) || !other.enabled || !other.gameObject.live)
+						if (own.Contains (other))
 							continue;
 						if (Resolve (rb, oc, other, before[oc]) && now.Add ((oc, other)) && !touching.Contains ((oc, other)))
 							entered.Add (new KeyValuePair<Collider, Collider> (oc, other));
