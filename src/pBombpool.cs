@@ -26,6 +26,13 @@ public class pBombpool : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(releaseNow){
+			// A bomb destroyed after exploding is replaced by a fresh inactive one.
+			for(int i = 0; i < bombs.Count; i++){
+				if(bombs[i] == null){
+					bombs[i] = (GameObject)Instantiate(pbomb);
+					bombs[i].SetActive(false);
+					}
+				}
 			// Only the first inactive bomb is used; if all are active nothing is released, yet
 			// releaseNow is still cleared.
 			foreach(GameObject o in bombs){

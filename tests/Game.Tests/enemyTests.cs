@@ -246,8 +246,11 @@ public class enemyTests : play {
 		Assert.True(runUntil(() => dropped.GetComponent<timeBomb>().exploding, 3));
 		Assert.InRange(Time.time - t, 1.9f, 2.1f);
 		Assert.True(dropped.GetComponent<timeBomb>().exploder.activeSelf && !dropped.GetComponent<MeshRenderer>().enabled);
-		// Ends here: a later release would touch the bomb timeBomb destroyed.
 		Assert.True(runUntil(() => dropped == null, 4));
+		// The next release replaces the destroyed bomb and drops it.
+		Assert.True(runUntil(() => pool.bombs[0] != null && pool.bombs[0].activeSelf, 10));
+		Assert.Equal(3, pool.bombs.Count);
+		Assert.Equal(controller.player.transform.position.x - 25, pool.bombs[0].transform.position.x, 3);
 		Assert.Empty(Host.Errors);
 	}
 
