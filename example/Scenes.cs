@@ -184,6 +184,7 @@ public static class Scenes {
 
 		GameObject marble = make("Title Marble", null, typeof(Animator), typeof(marbleTitle), typeof(rotateAround));
 		marble.GetComponent<Animator>().AddTransition("jump", "MarbleJump");
+		marble.GetComponent<Animator>().AddExitTransition("MarbleJump");
 		GameObject ships = make("Ships", null, typeof(randomAnimationTitle));
 		randomAnimationTitle shipLoop = ships.GetComponent<randomAnimationTitle>();
 		shipLoop.ship1 = make("Ship 1", ships, typeof(Animator));
@@ -360,6 +361,8 @@ public static class Scenes {
 		sound(m, 1);
 		m.GetComponent<Rigidbody>().mass = 10;
 		m.GetComponent<Animator>().AddTransition("jump", "MarbleJump");
+		// The jump plays once, then the marble rolls on in its first state.
+		m.GetComponent<Animator>().AddExitTransition("MarbleJump");
 		make("Point light", m, typeof(Light));
 		make("Point light jump", m, typeof(Light));
 		GameObject brake = make("ballStop", m);

@@ -304,7 +304,7 @@ namespace UnityEngine
 
 	/// <summary>
 	/// No clips or controllers exist: keeps parameters and, per layer, a current state whose
-	/// normalizedTime grows one loop a second. States change by Play or a trigger's transition; behaviours attached to a state
+	/// normalizedTime grows one loop a second. States change by Play, a trigger's transition or an exit time; behaviours attached to a state
 	/// hear it entered, run and left. A state Played before the first activation is the layer's default.
 	/// </summary>
 	public class Animator : Behaviour
@@ -315,6 +315,7 @@ namespace UnityEngine
 		Dictionary<int, string> defaults = new Dictionary<int, string> ();
 		Dictionary<string, List<StateMachineBehaviour>> behaviours = new Dictionary<string, List<StateMachineBehaviour>> ();
 		List<(string trigger, string state, int layer)> transitions = new List<(string, string, int)> ();
+		List<(string state, string to, int layer)> exits = new List<(string, string, int)> ();
 		bool everEnabled;
 
 		public float speed { get; set; } = 1;
@@ -331,6 +332,12 @@ namespace UnityEngine
 		public void AddTransition (string trigger, string state, int layer = 0)
 		{
 			transitions.Add ((trigger, state, layer));
+		}
+
+		/// <summary>The host's part: once the state's normalizedTime reaches 1, the layer goes to the named state, or back to its default.</summary>
+		public void AddExitTransition (string state, string to = null, int layer = 0)
+		{
+			exits.Add ((state, to, layer));
 		}
 
 		public bool GetBool (string name)
@@ -421,6 +428,9 @@ namespace UnityEngine
 					parameters[tr.trigger] = false;
 					Enter (tr.layer, tr.state, 0, true);
 				}
+			foreach ((string state, string to, int layer) ex in exits)
+				if (states.TryGetValue (ex.layer, out string s) && s == ex.state && times[ex.layer] >= 1)
+					Enter (ex.layer, ex.to ?? (defaults.TryGetValue (ex.layer, out string d) ? d : ""), 0, true);
 			SortedSet<int> layers = new SortedSet<int> (states.Keys) { 0 };
 			foreach (int layer in layers) {
 				times[layer] = (times.TryGetValue (layer, out float t) ? t : 0) + dt * speed;

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine written for this project: plain physics. Bodies fall, take forces
-// and move; colliders are world-axis boxes that push a moving body out and report the first contact.
+// and move; colliders are world-axis boxes that push a moving body out and report the first contact,
+// once to each of the two objects.
 // No rotation, friction, bounce or layer matrix.
 using System;
 using System.Collections.Generic;
@@ -181,7 +182,9 @@ namespace UnityEngine
 					foreach (Collider other in all) {
 						if (own.Contains (other))
 							continue;
-						if (Resolve (rb, oc, other, before[oc]) && now.Add ((oc, other)) && !touching.Contains ((oc, other)))
+						// A contact is one pair whichever body found it: both sides hear it once.
+						if (Resolve (rb, oc, other, before[oc]) && now.Add ((oc, other)) && !now.Contains ((other, oc))
+							&& !touching.Contains ((oc, other)) && !touching.Contains ((other, oc)))
 							entered.Add (new KeyValuePair<Collider, Collider> (oc, other));
 					}
 			}

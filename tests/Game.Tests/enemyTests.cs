@@ -150,6 +150,12 @@ public class enemyTests : play {
 	[Fact]
 	public void specialDronesFireShellsAndDropASpiderThatLatchesOn () {
 		level l = landed();
+		// A jump long before the spider comes does not scare it off.
+		Input.SetButton("Jump", true);
+		Host.Step(0.02f);
+		Input.SetButton("Jump", false);
+		Assert.True(controller.player.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("MarbleJump"));
+		Assert.True(runUntil(() => controller.player.GetComponent<Rigidbody>().velocity.y == 0, 3));
 		GameObject shell = make("Shell", null, typeof(Rigidbody), typeof(BoxCollider), typeof(sDroneFire), typeof(destoryOnColl));
 		sDroneFire sf = shell.GetComponent<sDroneFire>();
 		sf.fireNow = true;

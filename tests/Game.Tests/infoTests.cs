@@ -29,6 +29,7 @@ public class infoTests : play {
 		help.faderGO.SetActive(false);
 		help.fader = help.faderGO.GetComponent<Animator>();
 		help.fader.AddTransition("fadeInOut", "titleFade", 1);
+		help.fader.AddExitTransition("titleFade", null, 1);
 		help.rampPool = pool.GetComponent<isolateRamp>();
 		GameObject[] previews = { help.bot = Scenes.make("Bot", null), help.drone = Scenes.make("Drone", null), help.drone2 = Scenes.make("EMP", null),
 			help.sdrone = Scenes.make("Spider Drone", null), help.spiders = Scenes.make("Spiders", null), help.powerup = Scenes.make("Pickups", null) };
@@ -50,7 +51,9 @@ public class infoTests : play {
 		int[][] shows = { new[] { 0 }, new[] { 1 }, new[] { 2 }, new[] { 3, 4 }, new[] { 5 } };
 		for (int page = 0; page < 5; page++) {
 			help.next();
-			run(1.5f);
+			run(0.5f);
+			Assert.DoesNotContain(shows[page], i => previews[i].activeSelf); // not before its fade ends
+			run(1);
 			Assert.Equal(enemies[page], help.name.text);
 			Assert.Equal(shows[page], Enumerable.Range(0, 6).Where(i => previews[i].activeSelf));
 			Assert.Equal(new[] { 0 }, shown(pool));
@@ -58,10 +61,12 @@ public class infoTests : play {
 		help.next();
 		run(0.1f);
 		Assert.Equal("Platform", help.name.text);
+		Assert.DoesNotContain(previews, p => p.activeSelf);
 		help.next();
 		run(2);
 		Assert.Equal("Mines", help.name.text);
 		Assert.Equal(new[] { 0, 1 }, shown(pool));
+		Assert.DoesNotContain(previews, p => p.activeSelf);
 		Assert.Empty(Host.Errors);
 	}
 }

@@ -53,10 +53,14 @@ public class powerupTests : play {
 		Assert.Empty(Host.Errors);
 	}
 
-	/// <summary>Drops a pickup onto the marble and steps until the marble has touched it.</summary>
+	/// <summary>Drops a pickup onto the track ahead and rolls the marble into it: one touch, one spark.</summary>
 	static GameObject touch (GameObject prefab) {
-		GameObject p = Object.Instantiate(prefab, controller.player.transform.position + new Vector3(0, 3, 0), prefab.transform.rotation);
-		Assert.True(runUntil(() => !p.GetComponent<BoxCollider>().enabled, 2));
+		int sparks = GameObject.FindGameObjectsWithTag("spark").Length;
+		GameObject p = Object.Instantiate(prefab, controller.player.transform.position + new Vector3(4, 1, 0), prefab.transform.rotation);
+		Input.acceleration = new Vector3(0, -0.3f, 0);
+		Assert.True(runUntil(() => !p.GetComponent<BoxCollider>().enabled, 4));
+		Input.acceleration = new Vector3();
+		Assert.Equal(sparks + 1, GameObject.FindGameObjectsWithTag("spark").Length);
 		return p;
 	}
 
