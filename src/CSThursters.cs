@@ -15,9 +15,8 @@ public class CSThursters : MonoBehaviour
 
 	void OnEnable()
 	{
-		// This branch runs only before Start has set init, so the reset takes effect only on the
-		// first enable.
-		if(init == false)
+		// Start does this on the first enable; init makes each later enable reset the fly-out too.
+		if(init)
 		{
 			flyout = false;
 			lid.Stop();
@@ -64,9 +63,9 @@ public class CSThursters : MonoBehaviour
 		}
 
 
-		// The lid sound plays while normalized time is between 0.3 and 0.4, and only while not
-		// flying out.
-		if (controller.isBetween(entire.GetCurrentAnimatorStateInfo (0).normalizedTime, 0.3f, 0.4f) && entire.GetBool ("flyOut") == false) 
+		// The lid sound starts while normalized time is between 0.3 and 0.4, and only while not
+		// flying out or already playing.
+		if (controller.isBetween(entire.GetCurrentAnimatorStateInfo (0).normalizedTime, 0.3f, 0.4f) && entire.GetBool ("flyOut") == false && !lid.isPlaying) 
 		{
 			lid.Play();
 		}

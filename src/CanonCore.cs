@@ -11,8 +11,8 @@ public class CanonCore : MonoBehaviour
 		offset += Time.deltaTime * 0.5f;
 		canonMaterial.SetTextureOffset("_MainTex",new Vector2(offset,0));
 		
-		// offset only grows, so this reset never fires and the offset keeps increasing.
-		if(offset <= -2)
+		// offset only grows, so it wraps back to 0 at 2.
+		if(offset >= 2)
 		{
 			offset = 0;
 		}

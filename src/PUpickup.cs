@@ -15,12 +15,12 @@ public class PUpickup : MonoBehaviour {
      void Update()
     {
 
-        // This holds on every frame until resetAll clears reset, so the five-second Invoke can be
-        // queued more than once.
+        // Each pickup queues one reset, five seconds after any boost has ended.
         if (!gameObject.GetComponent<rollBall>().isAcc &&
             reset)
         {
             Invoke("resetAll", 5);
+            reset = false;
         }
 
         if (invisiblePU)

@@ -87,7 +87,7 @@ public class Score : MonoBehaviour {
         while (true)
         {
             actualScore += 1;
-            if (actualScore >= jumpTo - 50)//ramp index
+            if (actualScore >= jumpTo)//ramp index
             {
                 StopCoroutine("scoreJump");
             }

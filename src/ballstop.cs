@@ -20,7 +20,7 @@ public class ballstop : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-        if (controller.ballslow)
+        if (controller.ballslow || applyBreaks)
             slowing();
         else
             unslowing();

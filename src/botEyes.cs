@@ -10,7 +10,7 @@ public class botEyes : MonoBehaviour {
 	void Update () {
 		offset = offset + (Time.deltaTime * 1);
 		eyeMaterial.SetTextureOffset ("_MainTex", new Vector2 (offset, 0));
-		if (offset <= -2) {
+		if (offset >= 2) {
 			offset = 0;
 		}
 	}

@@ -29,9 +29,9 @@ public class deactivateOnColl : MonoBehaviour {
 	}
 	IEnumerator autoDeactive(){
 		while(true){
-			// Removes the physics body before waiting, so the next OnEnable adds a fresh one.
-			Destroy(GetComponent<Rigidbody>());
 			yield return new WaitForSeconds(2f);
+			// Removes the physics body on deactivating, so the next OnEnable adds a fresh one.
+			Destroy(GetComponent<Rigidbody>());
 			gameObject.SetActive(false);
 		}
 	}

@@ -47,10 +47,8 @@ public class glLauncherController : MonoBehaviour
     {
         GameObject g = Instantiate(pbomb, transform.position, pbomb.transform.rotation);
         if (controller.player) {
-            // This normalizes the player's world position rather than the direction from the
-            // launcher, so the sideways push depends on where the player sits relative to the
-            // world origin.
-            Vector3 where = controller.player.transform.position.normalized;
+            // The bomb is pushed sideways along the direction from the launcher to the player.
+            Vector3 where = (controller.player.transform.position - transform.position).normalized;
             g.GetComponent<Rigidbody>( ).AddForce( where.x * forceOver, -forceOver * 2f, where.z * forceOver, ForceMode.Impulse );
         }
     }

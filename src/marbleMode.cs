@@ -69,9 +69,9 @@ public class marbleMode : MonoBehaviour
             case 1:
                 tron();
                 lights.gameObject.SetActive(true);
-                // The materials property returns a copy, so edits must be assigned back to take
-                // effect.
-                getMaterials = matBody.GetComponent<MeshRenderer>().materials;
+                // sharedMaterials gives the assigned materials without copying them; edits must be
+                // assigned back to take effect.
+                getMaterials = matBody.GetComponent<MeshRenderer>().sharedMaterials;
                 getMaterials[2] = whiteLightOn;
                 getMaterials[1] = darkBody;
                 matBody.GetComponent<MeshRenderer>().materials = getMaterials;
@@ -90,7 +90,7 @@ public class marbleMode : MonoBehaviour
                 // each time, so the blur stays on until the virus ends.
                 StartCoroutine("blurSome");
                 lights.gameObject.SetActive(true);
-                getMaterials = matBody.GetComponent<MeshRenderer>().materials;
+                getMaterials = matBody.GetComponent<MeshRenderer>().sharedMaterials;
                 getMaterials[2] = whiteLightOff;
                 getMaterials[1] = virusOn;
                 matBody.GetComponent<MeshRenderer>().materials = getMaterials;
@@ -101,7 +101,7 @@ public class marbleMode : MonoBehaviour
             default:
                 tron();
                 lights.gameObject.SetActive(false);
-                getMaterials = matBody.GetComponent<MeshRenderer>().materials;
+                getMaterials = matBody.GetComponent<MeshRenderer>().sharedMaterials;
                 getMaterials[2] = whiteLightOff;
                 getMaterials[1] = grayBody;
                 matBody.GetComponent<MeshRenderer>().materials = getMaterials;
@@ -226,9 +226,9 @@ public class marbleMode : MonoBehaviour
     {
         while (true)
         {
-            // A fresh copy is read each tick, so any slot this routine does not set keeps what the
-            // mode code wrote.
-            getMaterials = matBody.GetComponent<MeshRenderer>().materials;
+            // The assigned materials are read each tick, so any slot this routine does not set keeps
+            // what the mode code wrote.
+            getMaterials = matBody.GetComponent<MeshRenderer>().sharedMaterials;
             if (LightsOn)
             {
                 if (isOn)

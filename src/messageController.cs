@@ -15,6 +15,7 @@ public class messageController : MonoBehaviour
         if (trigger && !string.IsNullOrEmpty(controller.message))
         {
             trigger = false;
+            StopCoroutine("displayText");
             StartCoroutine("displayText");
             GetComponent<Animator>().SetTrigger("display");
         }

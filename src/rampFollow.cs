@@ -19,9 +19,8 @@ public class rampFollow : MonoBehaviour {
 			GameObject obj = (GameObject) Instantiate(duplicate);
 			obj.transform.localPosition = spawnPoint;
 			obj.transform.parent = this.gameObject.transform;
-			// The position is set after the copy, so the first two both sit at 0 and copy i+1 sits
-			// at 5*i.
-			spawnPoint = new Vector3(5*i, 0, 0);
+			// Copy i sits at 5*i.
+			spawnPoint = new Vector3(5*(i+1), 0, 0);
 		}
 	}
 	

@@ -36,9 +36,8 @@ public class rampMultiplier : MonoBehaviour {
 				rampInsta.transform.parent = transform;
 				rampIndex++;
 			}
-			// Once the count reaches zero one more frame still spawns a ramp before generation
-			// turns off.
-			if ( nGenerate > 0)
+			// Generation turns off with the pass that placed lastRamp.
+			if ( nGenerate > 1)
 				nGenerate--;
 			else
 				generateRamp = false;

@@ -11,10 +11,9 @@ public class randomAnimationTitle : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		StartCoroutine("live");
-		// Runs after the coroutine's first pass, so a ship activated there is hidden again at
-		// once.
+		// Runs before the coroutine's first pass, so the ship activated there stays shown.
 		disableAllGO();
+		StartCoroutine("live");
 	}
 
 	IEnumerator live () {

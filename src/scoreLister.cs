@@ -31,8 +31,10 @@ public class scoreLister : MonoBehaviour {
 			}
 			listed = true;
 		}
-		// Old rows are not removed here, so a rebuild adds new rows over the existing ones.
+		// Old rows are removed before the rebuild.
 		if ( reference.reset) {
+			foreach ( scoreXController row in GetComponentsInChildren<scoreXController>())
+				Destroy(row.gameObject);
 			listed = false;
 			reference.reset = false;
 		}

@@ -40,14 +40,14 @@ public class scoreRotator : MonoBehaviour {
 				}
 				// Alpha fades by distance from centre: 0.8 at 0, 0.3 at 120, 0.1 at 240.
 				if ( Mathf.Abs(s.GetComponent<RectTransform>().localPosition.y) == 120) { // brighten
-					// Color channels run 0 to 1, so these values above 1 clamp to full.
-					s.GetComponent<Text>().color = new Vector4(19,255,00,0.3f);
+					// Color channels run 0 to 1, so the green shade is 19/255, 1, 0.
+					s.GetComponent<Text>().color = new Vector4(19/255f,1,00,0.3f);
 				}
 				if ( Mathf.Abs(s.GetComponent<RectTransform>().localPosition.y) == 240) { // dim
-					s.GetComponent<Text>().color = new Vector4(19,255,00,0.1f);
+					s.GetComponent<Text>().color = new Vector4(19/255f,1,00,0.1f);
 				}
 				if ( s.GetComponent<RectTransform>().localPosition.y == 0) {
-					s.GetComponent<Text>().color = new Vector4(19,255,00,0.8f);
+					s.GetComponent<Text>().color = new Vector4(19/255f,1,00,0.8f);
 				}
 			}
 		}

@@ -34,7 +34,7 @@ public class smoothCounter : MonoBehaviour {
 			stop = false;
 		GetComponent<AudioSource>().Play();
 		}
-		if (currentNumber > setTo){
+		if (stop){
 			GetComponent<AudioSource>().Stop();
 		}
 		if (Time.time > timeNext){

@@ -130,9 +130,9 @@ public class teleporterController : MonoBehaviour
             // clear of the portal.
             sine1 = Mathf.PingPong(Time.time * Random.Range(5, 10), far - transform.localPosition.y - 3) + transform.localPosition.y + 3;
             tracker1.localPosition = new Vector3(tracker1.localPosition.x, sine1, tracker1.localPosition.z);
-            // Tracker 2 mirrors this below: with y = 0 it bounces over depths 12 to 9, placed as
+            // Tracker 2 mirrors this below, between 3 under the portal and depth 9, placed as
             // negative values.
-            sine2 = Mathf.PingPong(Time.time * Random.Range(5, 10), far - Mathf.Abs(-far - transform.localPosition.y) - 3) + Mathf.Abs(-far - transform.localPosition.y) + 3;
+            sine2 = Mathf.PingPong(Time.time * Random.Range(5, 10), Mathf.Abs(-far - transform.localPosition.y) - 3) - transform.localPosition.y + 3;
             tracker2.localPosition = new Vector3(tracker2.localPosition.x, -sine2, tracker2.localPosition.z);
             yield return new WaitForSeconds(0.1f);
         }

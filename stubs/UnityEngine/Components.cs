@@ -65,6 +65,11 @@ namespace UnityEngine
 			}
 			set { slots = (Material[])value.Clone (); }
 		}
+
+		/// <summary>A new array of the materials as assigned, with no copies made.</summary>
+		public Material[] sharedMaterials {
+			get { return (Material[])slots.Clone (); }
+		}
 	}
 
 	public class MeshRenderer : Renderer

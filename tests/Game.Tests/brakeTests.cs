@@ -39,8 +39,8 @@ public class brakeTests : play {
 		Assert.False(brake.slowPS.emission.enabled);
 		Assert.True(roll.acceleratable);
 
-		// Above 85 ballstop's latch pushes once on top of stopper's brake (shown above 80); it holds down to 50, then lets go.
-		Assert.Equal(new[] { 16, 8, 8, 8, 0, 16 }, new[] { 100, 100, 60, 100, 40, 100 }.Select(v => kick(v)).ToArray());
+		// Above 85 ballstop's latch pushes on top of stopper's brake (shown above 80) each frame down to 50, and once more as it lets go.
+		Assert.Equal(new[] { 16, 16, 16, 16, 8, 16 }, new[] { 100, 100, 60, 100, 40, 100 }.Select(v => kick(v)).ToArray());
 		Assert.Empty(Host.Errors);
 	}
 }

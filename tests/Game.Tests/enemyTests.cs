@@ -87,7 +87,7 @@ public class enemyTests : play {
 		// The first bot's launches, by launcher, as they happen.
 		string order = "";
 		bool[] ready = { true, true };
-		bool fired = false;
+		bool fired = false, stalled = false;
 		int most = 0;
 		botTargeting first = null;
 		for (int i = 0; i < 150 * 50 && !Host.Log.Any(s => s.StartsWith("bot creation limit")); i++) {
@@ -100,11 +100,15 @@ public class enemyTests : play {
 				order += ready[a] && !now ? (a + 1).ToString() : "";
 				ready[a] = now;
 			}
-			fired |= enemies.Any(e => e.GetComponentsInChildren<droneFire>().Any(f => f.ammos.Any(b => b.activeSelf)));
+			// A fired round keeps its body, so it can fly, until it is put away.
+			foreach (GameObject b in enemies.SelectMany(e => e.GetComponentsInChildren<droneFire>()).SelectMany(f => f.ammos).Where(b => b.activeSelf)) {
+				fired = true;
+				stalled |= b.GetComponent<Rigidbody>() == null;
+			}
 		}
 		Assert.Equal(4, most);
 		Assert.Matches("^(12){3,}1?$", order);
-		Assert.True(fired);
+		Assert.True(fired && !stalled);
 		// Drones last teleported 15 ahead of and 5 above the marble, shifted by one offset on x and z.
 		foreach (GameObject d in GameObject.FindGameObjectsWithTag("enemy").Where(e => e.GetComponent<droneThrusters>())) {
 			Vector3 off = d.transform.position - controller.player.transform.position;

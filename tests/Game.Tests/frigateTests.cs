@@ -99,6 +99,13 @@ public class frigateTests : play {
 		Assert.True(runUntil(() => !cs.CS.activeSelf, 9));
 		Assert.False(frigate.GetComponent<Animator>().enabled);
 		Assert.Equal("", text.text);
+
+		// Sent again with no enemies left, it comes up with its back thrusters off and fires them as it flies out.
+		cs.triggerCS();
+		run(0.1f);
+		Assert.False(thrust.flyout || thrust.back[0].isPlaying);
+		Assert.True(runUntil(() => thrust.back[0].isPlaying, 20));
+		Assert.True(ship.GetBool("flyOut"));
 		Assert.Empty(Host.Errors);
 	}
 

@@ -188,10 +188,13 @@ public class obstacleTests : play {
 		bomb.GetComponent<timeBomb>().exploder = Scenes.make("Explosion", bomb);
 		Scenes.particles(bomb.GetComponent<timeBomb>().exploder);
 		Host.Prefab(bomb);
+		p.transform.position = new Vector3(-100, 0, 0);
+		m.transform.position = new Vector3(-97.5f, 0, 0);
 		deploy(p);
 		place(m, gl.gameObject, 2.5f, -2);
 		run(0.1f);
 		GameObject first = Assert.Single(GameObject.FindGameObjectsWithTag("pbomb"));
+		Assert.True(first.GetComponent<Rigidbody>().velocity.x > 0); // pushed toward the marble
 		run(1.5f);
 		Assert.Equal(4, GameObject.FindGameObjectsWithTag("pbomb").Length);
 
@@ -206,7 +209,7 @@ public class obstacleTests : play {
 		Assert.True(v.magnitude > 5 && v.x * away.x > 0);
 
 		m.GetComponent<Rigidbody>().isKinematic = true;
-		m.transform.position = new Vector3(8, 1, 0);
+		m.transform.position = p.transform.position + new Vector3(8, 1, 0);
 		run(2.7f);
 		Assert.Equal(4, GameObject.FindGameObjectsWithTag("pbomb").Length);
 		run(0.4f);
@@ -332,6 +335,12 @@ public class obstacleTests : play {
 		run(0.2f);
 		Assert.NotEqual(exit, t.tracker1.localPosition.y);
 		Assert.InRange(t.tracker1.localPosition.y, y + 3, 9);
+		// The lower exit mirrors it, between 3 under the portal and depth 9.
+		float low = t.tracker2.localPosition.y;
+		Assert.InRange(low, -9, y - 3);
+		run(0.2f);
+		Assert.NotEqual(low, t.tracker2.localPosition.y);
+		Assert.InRange(t.tracker2.localPosition.y, -9, y - 3);
 
 		place(m, portal, -1.02f, 0, 1);
 		Assert.True(runUntil(() => t.teleportEffectIn.activeSelf, 0.2f));

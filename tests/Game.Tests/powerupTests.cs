@@ -121,4 +121,17 @@ public class powerupTests : play {
 		Assert.False(marble.GetComponent<PUpickup>().invisible.activeSelf);
 		Assert.Empty(Host.Errors);
 	}
+
+	[Fact]
+	public void aPickupIsClearedFiveSecondsAfterItIsTaken () {
+		landed();
+		PUpickup pu = controller.player.GetComponent<PUpickup>();
+		touch(pickup("RampPU"));
+		Assert.True(runUntil(() => !pu.ramp, 5.1f));
+		touch(pickup("FensePU"));
+		run(4.5f);
+		Assert.True(pu.fense);
+		Assert.True(runUntil(() => !pu.fense, 1));
+		Assert.Empty(Host.Errors);
+	}
 }

@@ -28,7 +28,7 @@ public class scoreTests : play {
 	[Fact]
 	public void scoreStartsFromTheCheckpointOrAtThePartyMark () {
 		PlayerPrefs.SetInt("checkPoint", 200);
-		// Checkpoints off: 20 below zero; on: 50 below it and one scoreJump step; party: 9975.
+		// Checkpoints off: 20 below zero; on: 50 below it and the first scoreJump step; party: 9975.
 		// Each then gains a point for the first ramp.
 		foreach ((bool checkpoint, bool party, int first) in new[] { (false, false, -19), (true, false, 152), (true, true, 9976) }) {
 			Scenes.level l = levelRestart.load(Scenes.buildLevel);

@@ -36,4 +36,36 @@ public class trackTests : play {
 		Assert.True(first.transform.position.x > 30 * 20);
 		Assert.Empty(Host.Errors);
 	}
+
+	static GameObject prefab (string name) {
+		GameObject g = Scenes.make(name, null);
+		Host.Prefab(g);
+		return g;
+	}
+
+	[Fact]
+	public void rampMultiplierEndsWithTheLastRampAndRampFollowLaysCopiesOneStepApart () {
+		rampMultiplier line = Scenes.make("Line", null, typeof(rampMultiplier)).GetComponent<rampMultiplier>();
+		line.ramps = new[] { prefab("Ramp") };
+		line.lastRamp = prefab("Last");
+		line.nGenerate = 3;
+		line.generateRamp = true;
+		line.gameObject.SetActive(true);
+		Assert.True(runUntil(() => !line.generateRamp, 1));
+		run(0.1f);
+		Assert.Equal(new[] { "Ramp(Clone)", "Ramp(Clone)", "Ramp(Clone)", "Last(Clone)" },
+			line.GetComponentsInChildren<Transform>().Skip(1).OrderBy(t => t.position.x).Select(t => t.gameObject.name));
+		Assert.Equal(20, line.GetComponentsInChildren<Transform>().Max(t => t.position.x));
+
+		rampFollow follow = Scenes.make("Follow", null, typeof(rampFollow)).GetComponent<rampFollow>();
+		follow.duplicate = prefab("Copy");
+		follow.size = 3;
+		follow.followThis = Scenes.make("Marble", null);
+		follow.followThis.transform.position = new Vector3(30, 0, 0);
+		follow.offset = 10;
+		follow.gameObject.SetActive(true);
+		run(0.1f);
+		Assert.Equal(new[] { 20f, 25, 30 }, follow.GetComponentsInChildren<Transform>().Skip(1).Select(t => t.position.x));
+		Assert.Empty(Host.Errors);
+	}
 }
