@@ -95,14 +95,14 @@ public class blinkMulti : MonoBehaviour {
 				controller.mine = true;
 				//alert mode
 				blowN --;
-				// Renderer.materials returns a copy, so the changed array must be assigned back.
-				getMaterials = (Material[])gameObject.GetComponent<MeshRenderer> ().materials;
+				// sharedMaterials returns a copy of the array, so the changed array must be assigned back.
+				getMaterials = (Material[])gameObject.GetComponent<MeshRenderer> ().sharedMaterials;
 				getMaterials [mnA] = alert;
 				getMaterials [mn] = on;
 				gameObject.GetComponent<MeshRenderer> ().materials = getMaterials;
 			} else {
 				blowN = blowNSet;
-				getMaterials = (Material[])gameObject.GetComponent<MeshRenderer> ().materials;
+				getMaterials = (Material[])gameObject.GetComponent<MeshRenderer> ().sharedMaterials;
 				getMaterials [mn] = off;
 				getMaterials [mnA] = main;
 				gameObject.GetComponent<MeshRenderer> ().materials = getMaterials;

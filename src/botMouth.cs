@@ -35,8 +35,8 @@ public class botMouth : MonoBehaviour {
 		// The renderer must have at least ten materials; slot 8 is never touched.
 		switch (ringN) {
 		case 1:
-			// The materials array is a copy, so it is edited and then assigned back.
-			all = mouth.materials;
+			// sharedMaterials copies the array but not the materials, so it is edited and then assigned back.
+			all = mouth.sharedMaterials;
 			all [4] = r1;
 			all [5] = rb;
 			all [6] = rb;
@@ -45,7 +45,7 @@ public class botMouth : MonoBehaviour {
 			mouth.materials = all;
 			break;
 		case 2:
-			all = mouth.materials;
+			all = mouth.sharedMaterials;
 			all [4] = rb;
 			all [5] = rb;
 			all [6] = r2;
@@ -54,7 +54,7 @@ public class botMouth : MonoBehaviour {
 			mouth.materials = all;
 			break;
 		case 3:
-			all = mouth.materials;
+			all = mouth.sharedMaterials;
 			all [4] = rb;
 			all [5] = r3;
 			all [6] = rb;
@@ -63,7 +63,7 @@ public class botMouth : MonoBehaviour {
 			mouth.materials = all;
 			break;
 		case 4:
-			all = mouth.materials;
+			all = mouth.sharedMaterials;
 			all [4] = rb;
 			all [5] = rb;
 			all [6] = rb;

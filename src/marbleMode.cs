@@ -129,7 +129,7 @@ public class marbleMode : MonoBehaviour
                 // both along with the buttons.
                 controller.rampPool.GetComponent<rotateRamp>().enabled = false;
                 GetComponent<rollBall>().enabled = false;
-                getMaterials = matBody.GetComponent<MeshRenderer>().materials;
+                getMaterials = matBody.GetComponent<MeshRenderer>().sharedMaterials;
                 getMaterials[1] = whiteLightOff;
                 getMaterials[2] = whiteLightOff;
                 getMaterials[3] = redLightOff;
@@ -139,7 +139,7 @@ public class marbleMode : MonoBehaviour
             }
             if (time == 1)
             {
-                getMaterials = matBody.GetComponent<MeshRenderer>().materials;
+                getMaterials = matBody.GetComponent<MeshRenderer>().sharedMaterials;
                 getMaterials[3] = redbodyOn;
                 getMaterials[0] = redbodyOn;
                 matBody.GetComponent<MeshRenderer>().materials = getMaterials;
@@ -148,7 +148,7 @@ public class marbleMode : MonoBehaviour
             {
                 virusBlur.enabled = true;
                 GetComponent<damangeFX>().electricDamage(true);
-                getMaterials = matBody.GetComponent<MeshRenderer>().materials;
+                getMaterials = matBody.GetComponent<MeshRenderer>().sharedMaterials;
                 getMaterials[3] = redLightOff;
                 getMaterials[0] = redLightOff;
                 matBody.GetComponent<MeshRenderer>().materials = getMaterials;
@@ -156,7 +156,7 @@ public class marbleMode : MonoBehaviour
             if (time == 3)
             {
                 virusBlur.enabled = false;
-                getMaterials = matBody.GetComponent<MeshRenderer>().materials;
+                getMaterials = matBody.GetComponent<MeshRenderer>().sharedMaterials;
                 getMaterials[3] = redbodyOn;
                 getMaterials[0] = redbodyOn;
                 matBody.GetComponent<MeshRenderer>().materials = getMaterials;
@@ -164,14 +164,14 @@ public class marbleMode : MonoBehaviour
             if (time == 4)
             {
                 GetComponent<damangeFX>().electricDamage(true);
-                getMaterials = matBody.GetComponent<MeshRenderer>().materials;
+                getMaterials = matBody.GetComponent<MeshRenderer>().sharedMaterials;
                 getMaterials[3] = redLightOff;
                 getMaterials[0] = redLightOff;
                 matBody.GetComponent<MeshRenderer>().materials = getMaterials;
             }
             if (time == 5)
             {
-                getMaterials = matBody.GetComponent<MeshRenderer>().materials;
+                getMaterials = matBody.GetComponent<MeshRenderer>().sharedMaterials;
                 getMaterials[3] = redbodyOn;
                 getMaterials[0] = redbodyOn;
                 matBody.GetComponent<MeshRenderer>().materials = getMaterials;
@@ -180,7 +180,7 @@ public class marbleMode : MonoBehaviour
             {
                 virusBlur.enabled = true;
                 GetComponent<damangeFX>().electricDamage(true);
-                getMaterials = matBody.GetComponent<MeshRenderer>().materials;
+                getMaterials = matBody.GetComponent<MeshRenderer>().sharedMaterials;
                 getMaterials[3] = redLightOff;
                 getMaterials[0] = redLightOff;
                 matBody.GetComponent<MeshRenderer>().materials = getMaterials;
