@@ -20,7 +20,7 @@ public class CSCanonFiring : MonoBehaviour
 		// flight.
 		for(int x = 0; x < size; x++)
 		{
-			obj = Instantiate(ammo) as GameObject;
+			obj = Instantiate(ammo);
 			obj.transform.position = gameObject.transform.position;
 			obj.SetActive(false);
 

@@ -32,7 +32,7 @@ public class Score : MonoBehaviour {
         {
             Debug.Log("checkpoint is not active");
             // Starts 50 below the part checkpoint: a checkpoint of 120 gives 70.
-            actualScore = (int)(referenceStats.getPartCheckPoint() - 50);
+            actualScore = referenceStats.getPartCheckPoint() - 50;
             StartCoroutine("scoreJump", referenceStats.getPartCheckPoint());
         }
 
@@ -47,7 +47,7 @@ public class Score : MonoBehaviour {
            
                 actualScore = 0;//reset
                 Debug.Log("jumpping score");
-                actualScore = (int)(referenceStats.getCheckPoint() - 50);
+                actualScore = referenceStats.getCheckPoint() - 50;
                 StartCoroutine("scoreJump", referenceStats.getCheckPoint());
             
         }

@@ -96,13 +96,13 @@ public class blinkMulti : MonoBehaviour {
 				//alert mode
 				blowN --;
 				// sharedMaterials returns a copy of the array, so the changed array must be assigned back.
-				getMaterials = (Material[])gameObject.GetComponent<MeshRenderer> ().sharedMaterials;
+				getMaterials = gameObject.GetComponent<MeshRenderer> ().sharedMaterials;
 				getMaterials [mnA] = alert;
 				getMaterials [mn] = on;
 				gameObject.GetComponent<MeshRenderer> ().materials = getMaterials;
 			} else {
 				blowN = blowNSet;
-				getMaterials = (Material[])gameObject.GetComponent<MeshRenderer> ().sharedMaterials;
+				getMaterials = gameObject.GetComponent<MeshRenderer> ().sharedMaterials;
 				getMaterials [mn] = off;
 				getMaterials [mnA] = main;
 				gameObject.GetComponent<MeshRenderer> ().materials = getMaterials;

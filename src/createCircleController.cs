@@ -34,7 +34,7 @@ public class createCircleController : MonoBehaviour {
 				// overwritten for each line.
 				transform.FindChild("RotateTracker").transform.localPosition=new Vector3(rotatorX,-35,rotatorY);
 				Vector3 loc = gameObject.transform.position + transform.FindChild("RotateTracker").transform.localPosition;
-				trackers[i] = (GameObject)Instantiate(tracker,loc,gameObject.transform.rotation);
+				trackers[i] = Instantiate(tracker,loc,gameObject.transform.rotation);
 				trackers[i].AddComponent(typeof(LineRenderer));
 				trackers[i].GetComponent<LineRenderer>().material = lineMaterial;
 				trackers[i].GetComponent<LineRenderer>().SetWidth(0,Random.Range(20,40));
@@ -56,7 +56,7 @@ public class createCircleController : MonoBehaviour {
 			rotatorX = radius * Mathf.Sin(i*angleRatio);
 			transform.FindChild("RotateTracker").transform.localPosition=new Vector3(rotatorX,-35,rotatorY);
 			Vector3 loc = gameObject.transform.position + transform.FindChild("RotateTracker").transform.localPosition;
-            trackers[i] = (GameObject)Instantiate(tracker, loc, gameObject.transform.rotation);
+            trackers[i] = Instantiate(tracker, loc, gameObject.transform.rotation);
             trackers[i].AddComponent(typeof(LineRenderer));
             trackers[i].GetComponent<LineRenderer>().material = lineMaterial;
             trackers[i].GetComponent<LineRenderer>().SetWidth(0,Random.Range(20,40));

@@ -11,7 +11,7 @@ public class destoryOnColl : MonoBehaviour {
 	}
 	void OnCollisionEnter(Collision collision){
 		Debug.Log(collision.gameObject.name);
-		GameObject spark = (GameObject)Instantiate(spaker);
+		GameObject spark = Instantiate(spaker);
 		spark.transform.position = collision.contacts[0].point;
 	    Destroy(gameObject);
 	}

@@ -21,7 +21,7 @@ public class droneFire : MonoBehaviour {
 	}
 	void Start(){
 		for(int i=0;i<size;i++){
-			obj = (GameObject)Instantiate(ammo);
+			obj = Instantiate(ammo);
 			obj.transform.position=gameObject.transform.position;
 			obj.SetActive(false);
 			ammos.Add(obj);

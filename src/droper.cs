@@ -95,7 +95,7 @@ public class droper : MonoBehaviour {
 			RaycastHit hit;
 			if(Physics.Raycast(transform.position,-Vector3.up,out hit,100) && dropType>0 && hit.collider.gameObject.tag=="platform" && enablePU && Random.value>0.6f){
 				int randomDrop = Random.Range(0,dropType);
-				dropsInsta = (GameObject)Instantiate(drops[randomDrop],transform.position,drops[randomDrop].transform.rotation);
+				dropsInsta = Instantiate(drops[randomDrop],transform.position,drops[randomDrop].transform.rotation);
 			}
 			yield return new WaitForSeconds(secondsCheck);
 		}

@@ -17,7 +17,7 @@ public class pBombpool : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		for(int i = 0; i < size; i++){
-			obj = (GameObject)Instantiate(pbomb);
+			obj = Instantiate(pbomb);
 			obj.SetActive(false);
 			bombs.Add(obj);
 			}
@@ -29,7 +29,7 @@ public class pBombpool : MonoBehaviour {
 			// A bomb destroyed after exploding is replaced by a fresh inactive one.
 			for(int i = 0; i < bombs.Count; i++){
 				if(bombs[i] == null){
-					bombs[i] = (GameObject)Instantiate(pbomb);
+					bombs[i] = Instantiate(pbomb);
 					bombs[i].SetActive(false);
 					}
 				}

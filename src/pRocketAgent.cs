@@ -21,7 +21,7 @@ public class pRocketAgent : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		AS = gameObject.GetComponents<AudioSource>();
-		projectile = (GameObject)Instantiate(projectilePF);
+		projectile = Instantiate(projectilePF);
 		projectile.transform.parent = gameObject.transform;
 		projectile.GetComponent<pRocketCollide>().flame.Stop();
 		projectile.SetActive(false);
@@ -64,7 +64,7 @@ public class pRocketAgent : MonoBehaviour {
 			// The spent rocket stays for 5 seconds for its blast effect while a fresh inactive one
 			// is made ready.
 			Destroy(projectile, 5.0f);
-			projectile = (GameObject)Instantiate(projectilePF);
+			projectile = Instantiate(projectilePF);
 			projectile.transform.parent = gameObject.transform;
 			projectile.GetComponent<pRocketCollide>().flame.Stop();
 			projectile.SetActive(false);

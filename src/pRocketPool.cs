@@ -18,13 +18,13 @@ public class pRocketPool : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
 		for(int i = 0; i < size; i++){
-			obj = (GameObject)Instantiate(procket);
+			obj = Instantiate(procket);
 			obj.SetActive(false);
 			rockets.Add(obj);
 			}
 
 		for(int i = 0; i < size; i++){
-			obj = (GameObject)Instantiate(exploder);
+			obj = Instantiate(exploder);
 			obj.SetActive(false);
 			explodes.Add(obj);
 			}

@@ -89,7 +89,7 @@ public class rampBuilder : MonoBehaviour {
 			Vector3 spawnPoint = new Vector3(this.transform.position.x + (rampIndex * offset), this.transform.position.y, this.transform.position.z); 
 			// The construction effect plays only for the first pool-sized batch of ramps.
 			if(rampIndex < rp.size){
-				GameObject newEffect = (GameObject)Instantiate(constructionEffect,spawnPoint,constructionEffect.transform.rotation);
+				GameObject newEffect = Instantiate(constructionEffect,spawnPoint,constructionEffect.transform.rotation);
 				if(soundOff) {newEffect.GetComponent<AudioSource>().enabled = false;}
 				}
 

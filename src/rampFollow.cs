@@ -16,7 +16,7 @@ public class rampFollow : MonoBehaviour {
 		Vector3 spawnPoint = new Vector3(0, 0, 0);
 		for (int i=0; i<size; i++) {
 
-			GameObject obj = (GameObject) Instantiate(duplicate);
+			GameObject obj = Instantiate(duplicate);
 			obj.transform.localPosition = spawnPoint;
 			obj.transform.parent = this.gameObject.transform;
 			// Copy i sits at 5*i.

@@ -26,13 +26,13 @@ public class rampMultiplier : MonoBehaviour {
 			int rand = Random.Range(0,ramps.Length);
 			// Ramp n goes at x + n * offset; with offset 5 the third ramp is 15 units along.
 			Vector3 pos = new Vector3(transform.position.x + rampIndex * offset,transform.position.y,transform.position.z);
-			rampInsta = Instantiate(ramps[rand], pos, transform.rotation) as GameObject;
+			rampInsta = Instantiate(ramps[rand], pos, transform.rotation);
 			rampInsta.transform.parent = transform;
 			rampIndex++;
 			// Placed on the last counted pass so lastRamp lands right after the final random ramp.
 			if ( nGenerate == 1) {
 				pos = new Vector3(transform.position.x + rampIndex * offset,transform.position.y,transform.position.z);
-				rampInsta = Instantiate(lastRamp, pos, transform.rotation) as GameObject;
+				rampInsta = Instantiate(lastRamp, pos, transform.rotation);
 				rampInsta.transform.parent = transform;
 				rampIndex++;
 			}

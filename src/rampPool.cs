@@ -17,7 +17,7 @@ public class rampPool : MonoBehaviour
 	{
 		// instantiate new ramps and set parent
 		for (int i = 0; i < size; i++) {
-			obj = (GameObject)Instantiate (ramp);
+			obj = Instantiate (ramp);
 			obj.transform.parent = gameObject.transform;
 			obj.SetActive (false);
 			ramps.Add (obj);

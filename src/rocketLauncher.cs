@@ -43,7 +43,7 @@ public class rocketLauncher : MonoBehaviour {
 		}
 		// Removing the body stops the Update push from running after impact.
 		Destroy(gameObject.GetComponent<Rigidbody>()); // set for null reference error
-		exploderInsta = Instantiate(exploder, collision.contacts[0].point, transform.rotation) as ParticleSystem;
+		exploderInsta = Instantiate(exploder, collision.contacts[0].point, transform.rotation);
 		if ( exploderInsta)
 			Destroy(exploderInsta.gameObject,5f);
 		// Deactivated rather than destroyed so the same rocket object can be launched again.

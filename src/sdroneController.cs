@@ -50,17 +50,17 @@ public class sdroneController : MonoBehaviour {
 			// Shells go out at 0, 0.5 and 1 second, then the coroutine stops.
 			if ( time == 0){
 				Debug.Log("fire");
-				GameObject obj = (GameObject)Instantiate(shell);
+				GameObject obj = Instantiate(shell);
 				obj.transform.parent = gameObject.transform;
 				obj.transform.localPosition = Vector3.zero;
 			}
 			if ( time == 1) {
-				GameObject obj = (GameObject)Instantiate(shell);
+				GameObject obj = Instantiate(shell);
 				obj.transform.parent = gameObject.transform;
 				obj.transform.localPosition = Vector3.zero;
 			}
 			if ( time == 2) {
-				GameObject obj = (GameObject)Instantiate(shell);
+				GameObject obj = Instantiate(shell);
 				obj.transform.parent = gameObject.transform;
 				obj.transform.localPosition = Vector3.zero;
 				StopCoroutine("fire");

@@ -19,7 +19,7 @@ public class stopper : MonoBehaviour {
 		float multiple = playerSpeed.cSpeed * 0.017f;
 		// The meter reads 0 until damage detection has begun.
 		if (controller.player.GetComponent<damangeFX>().beginDetect){
-		displayNumber = (int)((100f) * multiple);
+		displayNumber = (int)(100f * multiple);
 		}
 		GetComponent<Animator>().speed = multiple * 30;
 		numberDisplayer.GetComponent<Text>().text = displayNumber.ToString();

@@ -14,7 +14,7 @@ public class track : MonoBehaviour
         // The ball is created 20 units below the track and held kinematic until the ramps are
         // built.
         Vector3 spawnPosition = new Vector3(transform.position.x, transform.position.y - 20, transform.position.z);
-        player = ((GameObject)Instantiate(marble, spawnPosition, marble.transform.rotation));
+        player = Instantiate(marble, spawnPosition, marble.transform.rotation);
         controller.player = player;
         controller.player.GetComponent<Rigidbody>().isKinematic = true;
         controller.playerDead = false;
