@@ -20,7 +20,6 @@ public class CSThursters : MonoBehaviour
 		{
 			flyout = false;
 			lid.Stop();
-			flyout = false;
 
 			foreach(ParticleSystem p in feet)
 			{

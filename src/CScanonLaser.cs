@@ -25,8 +25,6 @@ public class CScanonLaser : MonoBehaviour
 			
 			laser.SetPosition(0, controller.player.transform.position);
 			laser.SetPosition(1, GetComponent<CSCanonLookat>().target.transform.position);
-			laser.SetPosition(0, controller.player.transform.position);
-			laser.SetPosition(1, GetComponent<CSCanonLookat>().target.transform.position);
 			
 		}
 		else

@@ -143,11 +143,10 @@ public static class RampRater
             int random = Random.Range(0, rampType); // generated a random pick
             if (random == rampType && random != lastRamp)
                 random = 13; //twirler fix
-            int pick = random;
             // Random.Range with ints excludes the maximum, so the roll is 0..99.
-            if (ramp[pick].probability > Random.Range(0, 100))
+            if (ramp[random].probability > Random.Range(0, 100))
             {
-                type = pick;
+                type = random;
                 useType = true;
             }
             else

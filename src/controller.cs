@@ -88,7 +88,6 @@ public static class controller
 	public static Color HexColor (string hex)
 	{
 		Color color;
-		color = new Color ();
 		ColorUtility.TryParseHtmlString ("#" + hex, out color);
 		return color;
 	}

@@ -21,8 +21,7 @@ public class endPointTracker : MonoBehaviour {
 	void Update () {
 		float points = (transform.parent.position-target.transform.position).magnitude;
 		if(controller.isBetween(points,distance-3,distance+3)){
-			Vector3 newLoc = new Vector3(target.transform.position.x,target.transform.position.y,target.transform.position.z);
-			transform.position=newLoc;
+			transform.position=target.transform.position;
 			targetInDistance=true;
 		}
 		else{

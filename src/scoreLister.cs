@@ -15,17 +15,15 @@ public class scoreLister : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if ( !listed) {
-			Vector3 vector = new Vector3(0,0,0);
 			// Loops on the date count, so the score array must be at least as long.
 			for ( int i = 0; i < reference.referenceDate.Length; i++) {
 				if ( reference.referenceScore[i] > 0) {
-					// Rows step 107 units down from y 180.
-					vector = new Vector3(137,180 - 107 * i,0);
 					GameObject scoreTmp = Instantiate(score);
 					scoreTmp.GetComponent<scoreXController>().score = reference.referenceScore[i].ToString();
 					scoreTmp.GetComponent<scoreXController>().date = reference.referenceDate[i].ToString("MMMM-dd-yyyy");
 					scoreTmp.transform.parent = gameObject.transform;
-					scoreTmp.transform.localPosition = vector;
+					// Rows step 107 units down from y 180.
+					scoreTmp.transform.localPosition = new Vector3(137,180 - 107 * i,0);
 					scoreTmp.transform.localScale = new Vector3(3.103448f, 3.103448f, 1);
 				}
 			}

@@ -27,8 +27,7 @@ public class sdroneController2 : MonoBehaviour {
 	void Update () {
 		if ( gameObject.transform.localPosition.x < 0.5 && !release) {
 			Debug.Log("drop");
-			Vector3 vector = transform.TransformPoint(0, 0, 0);
-			Instantiate(spider, vector, spider.transform.rotation);
+			Instantiate(spider, transform.TransformPoint(0, 0, 0), spider.transform.rotation);
 			release = true;
 		}
 		// The object lives only as long as its audio plays; a silent source hides it at once.

@@ -52,7 +52,6 @@ public class spiderController : MonoBehaviour
                 transform.localPosition = new Vector3(transform.localPosition.x, 0.5f, transform.localPosition.z);
             }
 
-            Vector3 directionVector = (transform.position - target.transform.position).normalized;
             transform.position = Vector3.MoveTowards(gameObject.transform.position, target.transform.position, speed * Time.deltaTime);
             if (!hasJump)
             {
