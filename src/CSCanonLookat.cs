@@ -53,9 +53,9 @@ public class CSCanonLookat : MonoBehaviour
 		if(target)
 		{
 			// Only the x offset is used; the target must be 10 to 30 units ahead on x.
-			float dd =  (target.transform.position - transform.position).x; // distance in range checking
+			float xDistance =  (target.transform.position - transform.position).x; // distance in range checking
 
-			if(entire.GetBool("flyOut") == false && controller.isBetween(dd,10,30) )
+			if(entire.GetBool("flyOut") == false && controller.isBetween(xDistance,10,30) )
 			{
 				if(controller.isBetween(target.transform.position.z,-26,15)) //the player passes through the triggerd obb's z-area 
 				{

@@ -15,9 +15,9 @@ public class EMPController : MonoBehaviour {
 	void Update()
 	{
 
-		float d = GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).normalizedTime;
+		float normalizedTime = GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).normalizedTime;
 		// Fires once, after a quarter of the animation; the player is hit only within 5 units.
-		if (d >0.25f && empFired == false)
+		if (normalizedTime >0.25f && empFired == false)
 		{
 			
 

@@ -25,9 +25,9 @@ public class GameoverController : MonoBehaviour {
     void Start () {
 
        // Objects in "disable" are hidden here and again on every frame after completion.
-       foreach (GameObject i in disable)      
+       foreach (GameObject go in disable)      
        {
-           i.SetActive(false);
+           go.SetActive(false);
 
        }
        // The Score script is disabled first so actualScore stops changing before the counter takes
@@ -94,9 +94,9 @@ public class GameoverController : MonoBehaviour {
         {
             //camera transition
             cameraBlur.enabled = true;
-            foreach (GameObject i in disable)
+            foreach (GameObject go in disable)
             {
-                i.SetActive(false);
+                go.SetActive(false);
             }
         }
     }

@@ -31,32 +31,32 @@ public class barsController : MonoBehaviour {
 
 		// Each source bar is kept and given one clone, so moreBars ends with twice as many entries
 		// as bars.
-		foreach (GameObject particle in bars) {
-			moreBars.Add (particle);
-			particle.SetActive (false);
-			GameObject newGO = Instantiate (particle);
+		foreach (GameObject bar in bars) {
+			moreBars.Add (bar);
+			bar.SetActive (false);
+			GameObject newGO = Instantiate (bar);
 			newGO.transform.SetParent (this.gameObject.transform);
 			newGO.SetActive(false);
 			moreBars.Add (newGO);
 		}
 		// The left row clones every entry of moreBars, so both rows have equal length.
-		foreach (GameObject particle in moreBars) {
-			GameObject newGO = Instantiate (particle);
+		foreach (GameObject bar in moreBars) {
+			GameObject newGO = Instantiate (bar);
 			newGO.transform.SetParent (this.gameObject.transform);
 			moreBars2.Add (newGO);
 		}
-		foreach (GameObject particle in moreBars) {
+		foreach (GameObject bar in moreBars) {
 			// Bars step 3.7 units right and grow 0.05 taller per index, e.g. index 10 sits at x 87
 			// with height scale 0.7.
-			particle.GetComponent<RectTransform>().localPosition = new Vector2 (50 + 3.7f*tick, 340);
-			particle.GetComponent<RectTransform>().localScale = new Vector2 (3, 0.2f + (tick*.05f));
+			bar.GetComponent<RectTransform>().localPosition = new Vector2 (50 + 3.7f*tick, 340);
+			bar.GetComponent<RectTransform>().localScale = new Vector2 (3, 0.2f + (tick*.05f));
 			tick++;
 		}
 		tick = 0;
-		foreach (GameObject particle in moreBars2) {
+		foreach (GameObject bar in moreBars2) {
 			// Mirror of the right row, stepping left from x -270.
-			particle.GetComponent<RectTransform>().localPosition = new Vector2 (-270 - 3.7f*tick, 340);
-			particle.GetComponent<RectTransform>().localScale = new Vector2 (3, 0.2f + (tick*.05f));
+			bar.GetComponent<RectTransform>().localPosition = new Vector2 (-270 - 3.7f*tick, 340);
+			bar.GetComponent<RectTransform>().localScale = new Vector2 (3, 0.2f + (tick*.05f));
 			tick++;
 		}
 		StartCoroutine ("updateBars");

@@ -11,7 +11,7 @@ public class canSoundOnColl : MonoBehaviour {
 		bounces = bounceSounds.GetComponents<AudioSource>();
 	}
 
-	void OnCollisionEnter(Collision collider) {
+	void OnCollisionEnter(Collision collision) {
 		// Range with integers excludes 2, so bounceSounds needs at least two AudioSources.
 		bounces[Random.Range(0, 2)].Play();
 		Debug.Log ("bouncing");

@@ -17,16 +17,16 @@ public class droneTargetting : MonoBehaviour {
 	public Material ojOn, ojOff,redOn,redOff;
 	public Material[] tM,bM;
 	public GameObject teleport;
-	MeshRenderer t;
-	MeshRenderer b;
+	MeshRenderer topRenderer;
+	MeshRenderer bottomRenderer;
 	public GameObject target;
 	public float randomOffset;
 	bool gone;
 	void Start(){
-		t = top.GetComponent<MeshRenderer>();
-		b = bottom.GetComponent<MeshRenderer>();
-		tM = t.materials;
-		bM = b.materials;
+		topRenderer = top.GetComponent<MeshRenderer>();
+		bottomRenderer = bottom.GetComponent<MeshRenderer>();
+		tM = topRenderer.materials;
+		bM = bottomRenderer.materials;
 		StartCoroutine("teleportSomewhere");
 		if(target==null){
 			target = controller.player;

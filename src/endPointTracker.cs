@@ -19,8 +19,8 @@ public class endPointTracker : MonoBehaviour {
 	}
 	
 	void Update () {
-		float points = (transform.parent.position-target.transform.position).magnitude;
-		if(controller.isBetween(points,distance-3,distance+3)){
+		float parentDistance = (transform.parent.position-target.transform.position).magnitude;
+		if(controller.isBetween(parentDistance,distance-3,distance+3)){
 			transform.position=target.transform.position;
 			targetInDistance=true;
 		}

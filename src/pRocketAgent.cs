@@ -12,7 +12,7 @@ public class pRocketAgent : MonoBehaviour {
 	public GameObject target;
 	public float force = 400f;
 
-	Vector3 offSetVector;
+	Vector3 targetPosition;
 	GameObject projectile;
 	public GameObject projectilePF;
 
@@ -54,9 +54,9 @@ public class pRocketAgent : MonoBehaviour {
 			projectile.transform.position = gameObject.transform.position;
 			// Target position is captured once at launch, so the rocket homes on where the target
 			// was, not where it moves.
-			offSetVector = new Vector3(target.transform.position.x, target.transform.position.y, target.transform.position.z);//this is the ref to where the projectile is target
+			targetPosition = new Vector3(target.transform.position.x, target.transform.position.y, target.transform.position.z);//this is the ref to where the projectile is target
 			projectile.GetComponent<pRocketCollide>().flame.Play();
-			projectile.transform.LookAt(offSetVector);
+			projectile.transform.LookAt(targetPosition);
 			launchNow = false;
 			}
 
@@ -74,7 +74,7 @@ public class pRocketAgent : MonoBehaviour {
 		if(!ready){
 			// Force grows with distance to the stored target, e.g. 2 units away at force 400
 			// pushes with 800.
-			projectile.GetComponent<Rigidbody>().AddForce((offSetVector - projectile.transform.position) * force);	
+			projectile.GetComponent<Rigidbody>().AddForce((targetPosition - projectile.transform.position) * force);	
 			}
 
 		}

@@ -12,7 +12,7 @@ public class rocketLauncher : MonoBehaviour {
 	public ParticleSystem exploder;
 	ParticleSystem exploderInsta;
 	public GameObject target;
-	Vector3 offSetVector;
+	Vector3 targetPosition;
 
 	void Awake () {
 		flames.Stop(); //stop blaze
@@ -22,9 +22,9 @@ public class rocketLauncher : MonoBehaviour {
 		if ( launch) {
 			// The target position is taken once, so the rocket flies to where the target was, not
 			// where it moves.
-			offSetVector = new Vector3(target.transform.position.x,target.transform.position.y,target.transform.position.z);
+			targetPosition = new Vector3(target.transform.position.x,target.transform.position.y,target.transform.position.z);
 			flames.Play(); //launch blaze
-			gameObject.transform.LookAt(offSetVector);
+			gameObject.transform.LookAt(targetPosition);
 			if ( !gameObject.GetComponent<Rigidbody>()) {
 				gameObject.AddComponent<Rigidbody>();  //add rigid body
 				gameObject.GetComponent<Rigidbody>().useGravity = false;  //don't use gravity for rocket
@@ -33,7 +33,7 @@ public class rocketLauncher : MonoBehaviour {
 		}
 		// The pull grows with distance, so the rocket accelerates hardest when it is far off.
 		if (gameObject.GetComponent<Rigidbody>()) {
-			gameObject.GetComponent<Rigidbody>().AddForce((offSetVector-transform.position) * force); 
+			gameObject.GetComponent<Rigidbody>().AddForce((targetPosition-transform.position) * force); 
 		}
 	}
 

@@ -40,9 +40,9 @@ public class rollBall : MonoBehaviour {
         }else
 			transform.GetComponent<Rigidbody>().AddForce(new Vector3(dir * force * -Input.acceleration.y, -5f,0f),ForceMode.Impulse); // tilt inputs by player
 		
-		float volume = transform.GetComponent<Rigidbody>().velocity.magnitude;
+		float speed = transform.GetComponent<Rigidbody>().velocity.magnitude;
 		// Rolling sound volume follows speed; at 10 units/s and a 0.02 s step it is 0.3.
-		transform.GetComponents<AudioSource>()[0].volume = volume * Time.deltaTime * 1.5f;
+		transform.GetComponents<AudioSource>()[0].volume = speed * Time.deltaTime * 1.5f;
 
 		// One request multiplies force once; a request while already boosted multiplies again and
 		// starts a second timer.

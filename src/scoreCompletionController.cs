@@ -11,8 +11,8 @@ public class scoreCompletionController : MonoBehaviour {
 
 	void Start () {
 		// 10000 counts as 100 percent; a best score of 2500 shows 25.00 %.
-		float f = (100 * reference.referenceScore[0] / 10000f);
-		highScore = f.ToString("F2");
+		float percent = (100 * reference.referenceScore[0] / 10000f);
+		highScore = percent.ToString("F2");
 		if ( float.Parse(highScore) >= 100) {
 			message.SetActive(true);
 			number.text = "Game Completed!";
