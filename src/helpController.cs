@@ -89,7 +89,7 @@ public class helpController : MonoBehaviour
     {
         int number = 5;
         Debug.Log(select);
-        if (select<=14-1)
+        if (select<=RampRater.rampType-1)
         {
             Debug.Log("NOT special");
             anime.SetTrigger("trigger");
@@ -99,7 +99,7 @@ public class helpController : MonoBehaviour
             trigger = true;
             rampPool.trigger = true;
         }
-        if (select > 14 - 1)
+        if (select > RampRater.rampType - 1)
         {
             Debug.Log("special");
             anime.SetTrigger("trigger");
@@ -143,7 +143,7 @@ public class helpController : MonoBehaviour
             }
             // Once past the last page (select 19), the state resets to 0 and the select++ below
             // makes the next page track 1.
-            if (select > 14 + number - 1)
+            if (select > RampRater.rampType + number - 1)
             {
                 Debug.Log("restart help");
                 select = 0;
