@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 7: speed limit and brake.</summary>
+/// <summary>Speed limit and brake.</summary>
 public class brakeTests : play {
 
 	[Fact]

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 6: control.</summary>
+/// <summary>Control.</summary>
 public class controlTests : play {
 
 	static int lit (List<GameObject> bars) {

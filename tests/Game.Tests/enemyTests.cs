@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static Scenes;
 
-/// <summary>Job 15: the enemies.</summary>
+/// <summary>The enemies.</summary>
 public class enemyTests : play {
 
 	static GameObject prefab (GameObject g) {

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Scenes;
 
-/// <summary>Job 16: the frigate.</summary>
+/// <summary>The frigate.</summary>
 public class frigateTests : play {
 
 	static shipUI countdown (float limit) {

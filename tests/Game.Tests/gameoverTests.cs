@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
 using Xunit;
 
-/// <summary>Job 10: game over and the top five.</summary>
+/// <summary>Game over and the top five.</summary>
 public class gameoverTests : play {
 
 	/// <summary>A new level played until the score reaches the given value, then the player dies.</summary>

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 2: the obstacle guide (Info).</summary>
+/// <summary>The obstacle guide (Info).</summary>
 public class infoTests : play {
 
 	/// <summary>The obstacle types shown on the track, by RampRater's index.</summary>

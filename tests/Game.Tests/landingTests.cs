@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 8: landing and death.</summary>
+/// <summary>Landing and death.</summary>
 public class landingTests : play {
 
 	/// <summary>Rolls the marble into a box with the tag; whether the effect shows within 0.2 s.</summary>

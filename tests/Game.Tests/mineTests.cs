@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 13: mines.</summary>
+/// <summary>Mines.</summary>
 public class mineTests : play {
 
 	/// <summary>The alert overlay: mine icon, arms-down edge, flashing rectangle.</summary>

@@ -6,7 +6,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Job 14: the track obstacles. Each is built under its ramp piece, enabled as rampBuilder.deployRamp does,
+/// The track obstacles. Each is built under its ramp piece, enabled as rampBuilder.deployRamp does,
 /// with the game's marble beside it. A piece is turned as the models are (local y across the ramp, local z up).
 /// </summary>
 public class obstacleTests : play {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 12: power-ups.</summary>
+/// <summary>Power-ups.</summary>
 public class powerupTests : play {
 
 	/// <summary>A pickup prefab: it falls, lands, times out, and vanishes when touched.</summary>

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 3: the score history on the title.</summary>
+/// <summary>The score history on the title.</summary>
 public class scoreHistoryTests : play {
 
 	/// <summary>Stores the top five as controllerStats saves them, then opens the score screen.</summary>

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 9: the score in play.</summary>
+/// <summary>The score in play.</summary>
 public class scoreTests : play {
 
 	[Fact]

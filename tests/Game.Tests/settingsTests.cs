@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 using UnityStandardAssets.ImageEffects;
 using Xunit;
 
-/// <summary>Job 4: music, sound and graphics settings, kept after a restart.</summary>
+/// <summary>Music, sound and graphics settings, kept after a restart.</summary>
 public class settingsTests : play {
 
 	/// <summary>A level with 1 s game tracks and a settings menu holding the three toggles.</summary>

@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityStandardAssets.ImageEffects;
 using Xunit;
 
-/// <summary>Job 1: the title menu and Play.</summary>
+/// <summary>The title menu and Play.</summary>
 public class titleTests : play {
 
 	[Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 5: the endless track.</summary>
+/// <summary>The endless track.</summary>
 public class trackTests : play {
 
 	[Fact]

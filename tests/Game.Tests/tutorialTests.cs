@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 11: tutorials and messages.</summary>
+/// <summary>Tutorials and messages.</summary>
 public class tutorialTests : play {
 
 	[Fact]

@@ -4,7 +4,7 @@ using UnityStandardAssets.ImageEffects;
 using Xunit;
 using static Scenes;
 
-/// <summary>Job 17: weather, night and looks.</summary>
+/// <summary>Weather, night and looks.</summary>
 public class weatherTests : play {
 
 	const string day = "Gray Body, White Light Off, Core, False";
