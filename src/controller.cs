@@ -40,11 +40,11 @@ public static class controller
 	/// </summary>
 	public static bool isBetween (float check, float start, float end)
 	{
-		bool a = false;
+		bool inRange = false;
 		if (check > start && check < end) {
-			a = true;
+			inRange = true;
 		}
-		return a;
+		return inRange;
 	}
 	
 	public static bool randomBool ()
