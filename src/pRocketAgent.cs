@@ -54,7 +54,7 @@ public class pRocketAgent : MonoBehaviour {
 			projectile.transform.position = gameObject.transform.position;
 			// Target position is captured once at launch, so the rocket homes on where the target
 			// was, not where it moves.
-			targetPosition = new Vector3(target.transform.position.x, target.transform.position.y, target.transform.position.z);//this is the ref to where the projectile is target
+			targetPosition = target.transform.position;//this is the ref to where the projectile is target
 			projectile.GetComponent<pRocketCollide>().flame.Play();
 			projectile.transform.LookAt(targetPosition);
 			launchNow = false;

@@ -22,7 +22,7 @@ public class rocketLauncher : MonoBehaviour {
 		if ( launch) {
 			// The target position is taken once, so the rocket flies to where the target was, not
 			// where it moves.
-			targetPosition = new Vector3(target.transform.position.x,target.transform.position.y,target.transform.position.z);
+			targetPosition = target.transform.position;
 			flames.Play(); //launch blaze
 			gameObject.transform.LookAt(targetPosition);
 			if ( !gameObject.GetComponent<Rigidbody>()) {
